@@ -73,6 +73,7 @@ public class GameTests
         Play("hit goal1");
         Assert.Equal("1", Get<TextMeshProUGUI>("s1").text);
         Assert.Equal(Color.red, Get<SpriteRenderer>("goal1").color);
+        Assert.True(Get<AudioSource>("goal1").isPlaying);
         Assert.Null(Ball());
         Run("wait 1");
         Assert.Equal(Color.white, Get<SpriteRenderer>("goal1").color);
