@@ -29,7 +29,7 @@ public class AIcontroller : MonoBehaviour
         }
         else
         {
-            rb.velocity = rb.velocity.normalized * 0f;
+            rb.velocity = Vector2.zero;
         }
         
     }
